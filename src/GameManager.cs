@@ -678,6 +678,7 @@ public class GameManager : MonoBehaviour
 
         googlePlayGames.PostScore(points);
 
+        warningText.DOKill();
         showingWarning = false;
         warningsList.Clear();
 

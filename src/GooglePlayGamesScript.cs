@@ -28,6 +28,10 @@ public class GooglePlayGamesScript : MonoBehaviour
                 }
             });
         }
+        else
+        {
+            signedIn = true;
+        }
     }
 
     public void ShowLeaderboard()

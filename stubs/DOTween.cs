@@ -17,7 +17,7 @@ namespace DG.Tweening
     {
         internal static readonly List<Tween> running = new List<Tween>();
 
-        readonly UnityEngine.Object target;
+        internal readonly UnityEngine.Object target;
         readonly float duration;
         // Reads the start value when the tween begins, and gives the setter for progress 0 to 1.
         readonly Func<Action<float>> begin;
@@ -111,6 +111,9 @@ namespace DG.Tweening
                     transform.position = from + punch * (swing < 0 ? swing * elasticity : swing);
                 };
             });
+
+        // Stops the target's tweens where they are, with no callbacks.
+        public static int DOKill(this Component target) => Tween.running.RemoveAll(tween => tween.target == target);
 
         public static Tween DOFade(this Text text, float endValue, float duration) =>
             new Tween(text, duration, () =>

@@ -248,6 +248,13 @@ public class JobTests : SceneTest
         Die();
         Run("menu", "leaderboard");
         Assert.Contains("leaderboard " + GPGSIds.leaderboard_highscore + ": 1", output.ToString());
+
+        // Started again while still signed in, as after a scene reload.
+        var reloaded = new GameObject("GooglePlayGames").AddComponent<GooglePlayGamesScript>();
+        output.GetStringBuilder().Clear();
+        Run("wait 0.1");
+        reloaded.ShowLeaderboard();
+        Assert.Contains("leaderboard " + GPGSIds.leaderboard_highscore + ": 1", output.ToString());
     }
 
     [Fact]
