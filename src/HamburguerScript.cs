@@ -17,7 +17,7 @@ public class HamburguerScript : PizzaScript
     {
         base.Start();
         // The starting direction is random, and the spin direction follows it.
-        goingLeft = Random.Range(0, 2) == 0 ? false : true;
+        goingLeft = Random.Range(0, 2) != 0;
 
         if(goingLeft)
         {
