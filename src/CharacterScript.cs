@@ -67,7 +67,6 @@ public class CharacterScript : MonoBehaviour
                 // when the manager restarts.
                 Explode();
                 GameManager.instance.Reset();
-                return;
             }
         }
     }
@@ -78,8 +77,7 @@ public class CharacterScript : MonoBehaviour
     {
         for (int i = 0; i < donutParts.Count; i++)
         {
-            var part = donutParts[i];
-            Instantiate(part, transform.position, Quaternion.identity);
+            Instantiate(donutParts[i], transform.position, Quaternion.identity);
         }
 
         // Removing from the shared list before Destroy keeps the manager from iterating over a

@@ -18,7 +18,6 @@ public class CookiesBombScript : MonoBehaviour
             // transform is still readable here because Destroy only takes effect at the end of the
             // frame.
             GameManager.instance.BombExplosion(transform.localPosition);
-            return;
         });
 
 

@@ -89,17 +89,15 @@ public class SoundManager : MonoBehaviour
         {
             // Mute silences the global listener, so music and effects are both affected.
             AudioListener.volume = 0;
-            Sprite sprite = mutedSprite;
-            soundImageInGame.sprite = sprite;
-            soundImage.sprite = sprite;
+            soundImageInGame.sprite = mutedSprite;
+            soundImage.sprite = mutedSprite;
             PlayerPrefs.SetInt("sound", 0);
         }
         else
         {
             AudioListener.volume = 1;
-            Sprite sprite = unmutedSprite;
-            soundImageInGame.sprite = sprite;
-            soundImage.sprite = sprite;
+            soundImageInGame.sprite = unmutedSprite;
+            soundImage.sprite = unmutedSprite;
             PlayerPrefs.SetInt("sound", 1);
         }
 
